@@ -1043,7 +1043,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 Trace( "(OUTPUT_VOLUME_UP) [{0:d}]\r\n", (short)POS ) ; 
                 
                 __context__.SourceCodeLine = 669;
-                API_OUTPUTVOLUMEDOWN (  __context__ , (ushort)( (POS - 1) )) ; 
+                API_OUTPUTVOLUMEUP (  __context__ , (ushort)( (POS - 1) )) ; 
                 
                 
             }
@@ -1088,7 +1088,7 @@ object OUTPUT_VOLUME_DOWN_OnPush_2 ( Object __EventInfo__ )
         Trace( "(OUTPUT_VOLUME_DOWN) [{0:d}]\r\n", (short)POS ) ; 
         
         __context__.SourceCodeLine = 684;
-        API_OUTPUTVOLUMEUP (  __context__ , (ushort)( (POS - 1) )) ; 
+        API_OUTPUTVOLUMEDOWN (  __context__ , (ushort)( (POS - 1) )) ; 
         
         
     }
