@@ -204,6 +204,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
         CrestronString GETOBJECT (  SplusExecutionContext __context__, CrestronString DATA , CrestronString VALUE ) 
             { 
             ushort POS = 0;
+            ushort S_POS = 1;
             
             CrestronString S_CHAR;
             CrestronString E_CHAR;
@@ -264,9 +265,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             POS = (ushort) ( Functions.Find( E_CHAR , RESULT )) ; 
             
             __context__.SourceCodeLine = 267;
-            while ( Functions.TestForTrue  ( ( Functions.TestForTrue( Functions.BoolToInt ( !(Functions.Find( S_CHAR , RESULT , POS ) == 0) ) ) && Functions.TestForTrue( Functions.BoolToInt( POS > Functions.Find( S_CHAR , RESULT , POS ) ) ))  ) ) 
+            while ( Functions.TestForTrue  ( ( Functions.TestForTrue( Functions.BoolToInt ( !(Functions.Find( S_CHAR , RESULT , (int)( (S_POS + 1) ) ) == 0) ) ) && Functions.TestForTrue( Functions.BoolToInt( POS > Functions.Find( S_CHAR , RESULT , (int)( (S_POS + 1) ) ) ) ))  ) ) 
                 { 
                 __context__.SourceCodeLine = 269;
+                S_POS = (ushort) ( Functions.Find( S_CHAR , RESULT , (int)( (S_POS + 1) ) )) ; 
                 POS = (ushort) ( Functions.Find( E_CHAR , RESULT , (int)( (POS + 1) ) )) ; 
                 __context__.SourceCodeLine = 267;
                 } 
@@ -553,7 +555,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             Trace( "(API_SetOutputSource) Output[{0:d}] Input[{1:d}]\r\n", (short)OUTPUT, (short)INPUT ) ; 
             
             __context__.SourceCodeLine = 431;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", Functions.ItoA( (int)( INPUT ) )) ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", Functions.ItoA( (int)( (INPUT + 1) ) )) ) ; 
             
             __context__.SourceCodeLine = 434;
             G_SELECTED_INPUT = (ushort) ( 99 ) ; 

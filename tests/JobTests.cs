@@ -57,12 +57,12 @@ public class JobTests : IDisposable
     {
         StartReady();
         Host.HandleLine(module, "SELECT_OUTPUT 2");
-        Host.HandleLine(module, "SELECT_INPUT 5");
-        WaitFor(() => amplifier.Source[1] == 5);
+        Host.HandleLine(module, "SELECT_INPUT 1");
+        WaitFor(() => amplifier.Source[1] == 1);
         Host.HandleLine(module, "SELECT_INPUT 3");
         Host.HandleLine(module, "SET_OUTPUT_VOLUME 16 10");
         WaitFor(() => amplifier.Volume[15] == 10);
-        Assert.Equal(5, amplifier.Source[1]);
+        Assert.Equal(1, amplifier.Source[1]);
         Assert.Single(amplifier.Served, "set_outputsource1");
     }
 

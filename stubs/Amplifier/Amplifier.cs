@@ -88,7 +88,7 @@ public class Amplifier
             string value = item.GetProperty("value").GetString();
             switch (type)
             {
-                case "set_outputsource1": Source[output] = int.Parse(value) + 1; break;
+                case "set_outputsource1": Source[output] = int.Parse(value); break;
                 case "set_outputvol": Volume[output] = int.Parse(value); break;
                 case "set_outputvolsign": Volume[output] = Math.Clamp(Volume[output] + (value == "vol_up" ? 1 : -1), 0, 100); break;
                 case "set_muteoutput": Mute[output] = int.Parse(value); break;
