@@ -126,7 +126,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 191;
-            SetString ( DATA , (int)(1) , RESULT ) ; 
+            SetString ( DATA , 1 , RESULT ) ; 
             
             __context__.SourceCodeLine = 193;
             POS = (ushort) ( Functions.Find( VALUE , RESULT )) ; 
@@ -150,13 +150,13 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS > 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 204;
-                return (ushort)( Functions.Atoi( Functions.Left( RESULT, (int)( (POS - 1) ) ) ) ) ; 
+                return (ushort)( Functions.Atoi( Functions.Left( RESULT, POS - 1 ) ) ) ; 
                 }
             
             else 
                 {
                 __context__.SourceCodeLine = 206;
-                return (ushort)( Functions.Atoi( Functions.Left( RESULT, (int)( (Functions.Length( RESULT ) - 1) ) ) ) ) ; 
+                return (ushort)( Functions.Atoi( Functions.Left( RESULT, Functions.Length( RESULT ) - 1 ) ) ) ; 
                 }
             
             
@@ -174,7 +174,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 216;
-            SetString ( DATA , (int)(1) , RESULT ) ; 
+            SetString ( DATA , 1 , RESULT ) ; 
             
             __context__.SourceCodeLine = 218;
             POS = (ushort) ( Functions.Find( VALUE , RESULT )) ; 
@@ -197,7 +197,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             POS = (ushort) ( Functions.Find( "\"" , RESULT )) ; 
             
             __context__.SourceCodeLine = 229;
-            return Functions.Left( RESULT, (int)( (POS - 1) ) )  ; 
+            return Functions.Left( RESULT, POS - 1 )  ; 
             
             }
             
@@ -217,7 +217,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 240;
-            SetString ( DATA , (int)(1) , RESULT ) ; 
+            SetString ( DATA , 1 , RESULT ) ; 
             
             __context__.SourceCodeLine = 242;
             POS = (ushort) ( Functions.Find( VALUE , RESULT )) ; 
@@ -235,7 +235,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             TEMP  .UpdateValue ( Functions.Remove ( ":" , RESULT )  ) ; 
             
             __context__.SourceCodeLine = 251;
-            MakeString ( S_CHAR , "{0}", Functions.Left( RESULT, (int)( 1 ) ) ) ; 
+            MakeString ( S_CHAR , "{0}", Functions.Left( RESULT, 1 ) ) ; 
             
             __context__.SourceCodeLine = 254;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (S_CHAR == "{"))  ) ) 
@@ -265,16 +265,16 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             POS = (ushort) ( Functions.Find( E_CHAR , RESULT )) ; 
             
             __context__.SourceCodeLine = 267;
-            while ( Functions.TestForTrue  ( ( Functions.TestForTrue( Functions.BoolToInt ( !(Functions.Find( S_CHAR , RESULT , (int)( (S_POS + 1) ) ) == 0) ) ) && Functions.TestForTrue( Functions.BoolToInt( POS > Functions.Find( S_CHAR , RESULT , (int)( (S_POS + 1) ) ) ) ))  ) ) 
+            while ( Functions.TestForTrue  ( ( Functions.TestForTrue( Functions.BoolToInt ( !(Functions.Find( S_CHAR , RESULT , S_POS + 1 ) == 0) ) ) && Functions.TestForTrue( Functions.BoolToInt( POS > Functions.Find( S_CHAR , RESULT , S_POS + 1 ) ) ))  ) ) 
                 { 
                 __context__.SourceCodeLine = 269;
-                S_POS = (ushort) ( Functions.Find( S_CHAR , RESULT , (int)( (S_POS + 1) ) )) ; 
-                POS = (ushort) ( Functions.Find( E_CHAR , RESULT , (int)( (POS + 1) ) )) ; 
+                S_POS = (ushort) ( Functions.Find( S_CHAR , RESULT , S_POS + 1 )) ; 
+                POS = (ushort) ( Functions.Find( E_CHAR , RESULT , POS + 1 )) ; 
                 __context__.SourceCodeLine = 267;
                 } 
             
             __context__.SourceCodeLine = 272;
-            return Functions.Left( RESULT, (int)( POS ) )  ; 
+            return Functions.Left( RESULT, POS )  ; 
             
             }
             
@@ -286,14 +286,14 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 283;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Left( ARRAY, (int)( 1 ) ) != "["))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Left( ARRAY, 1 ) != "["))  ) ) 
                 {
                 __context__.SourceCodeLine = 284;
                 return (ushort)( Functions.ToInteger( -( 1 ) ) ) ; 
                 }
             
             __context__.SourceCodeLine = 285;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Right( ARRAY, (int)( 1 ) ) != "]"))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Right( ARRAY, 1 ) != "]"))  ) ) 
                 {
                 __context__.SourceCodeLine = 286;
                 return (ushort)( Functions.ToInteger( -( 1 ) ) ) ; 
@@ -310,13 +310,13 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( ARRAY ) > 2 ))  ) ) 
                     {
                     __context__.SourceCodeLine = 293;
-                    return (ushort)( 1 ) ; 
+                    return 1 ; 
                     }
                 
                 else 
                     {
                     __context__.SourceCodeLine = 295;
-                    return (ushort)( 0 ) ; 
+                    return 0 ; 
                     }
                 
                 }
@@ -327,7 +327,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 __context__.SourceCodeLine = 299;
                 COUNT = (ushort) ( (COUNT + 1) ) ; 
                 __context__.SourceCodeLine = 300;
-                OBJ_COUNT = (ushort) ( Functions.Find( "},", ARRAY , (int)( (OBJ_COUNT + 2) ) )) ; 
+                OBJ_COUNT = (ushort) ( Functions.Find( "},", ARRAY , OBJ_COUNT + 2 )) ; 
                 __context__.SourceCodeLine = 298;
                 } 
             
@@ -335,7 +335,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             COUNT = (ushort) ( (COUNT + 1) ) ; 
             
             __context__.SourceCodeLine = 305;
-            return (ushort)( COUNT ) ; 
+            return COUNT ; 
             
             }
             
@@ -360,13 +360,13 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (S_POS == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 322;
-                return Functions.Mid( ARRAY, (int)( 2 ), (int)( (Functions.Length( ARRAY ) - 2) ) )  ; 
+                return Functions.Mid( ARRAY, 2, Functions.Length( ARRAY ) - 2 )  ; 
                 }
             
             __context__.SourceCodeLine = 326;
-            POS = (ushort) ( 1 ) ; 
+            POS = 1 ; 
             __context__.SourceCodeLine = 327;
-            E_POS = (ushort) ( 2 ) ; 
+            E_POS = 2 ; 
             
             __context__.SourceCodeLine = 329;
             while ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS < INDEX))  ) ) 
@@ -376,7 +376,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 __context__.SourceCodeLine = 331;
                 POS = (ushort) ( (POS + 1) ) ; 
                 __context__.SourceCodeLine = 332;
-                S_POS = (ushort) ( Functions.Find( "},", ARRAY , (int)( E_POS ) )) ; 
+                S_POS = (ushort) ( Functions.Find( "},", ARRAY , E_POS )) ; 
                 __context__.SourceCodeLine = 329;
                 } 
             
@@ -384,12 +384,12 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (S_POS == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 337;
-                S_POS = (ushort) ( Functions.Find( "}", ARRAY , (int)( E_POS ) )) ; 
+                S_POS = (ushort) ( Functions.Find( "}", ARRAY , E_POS )) ; 
                 }
             
             
             __context__.SourceCodeLine = 340;
-            return Functions.Mid( ARRAY, (int)( E_POS ), (int)( (S_POS - E_POS + 1) ) )  ; 
+            return Functions.Mid( ARRAY, E_POS, S_POS - E_POS + 1 )  ; 
             
             }
             
@@ -555,12 +555,12 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             Trace( "(API_SetOutputSource) Output[{0:d}] Input[{1:d}]\r\n", (short)OUTPUT, (short)INPUT ) ; 
             
             __context__.SourceCodeLine = 431;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", Functions.ItoA( (int)( (INPUT + 1) ) )) ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", Functions.ItoA( INPUT + 1 )) ) ; 
             
             __context__.SourceCodeLine = 434;
-            G_SELECTED_INPUT = (ushort) ( 99 ) ; 
+            G_SELECTED_INPUT = 99 ; 
             __context__.SourceCodeLine = 435;
-            G_SELECTED_OUTPUT = (ushort) ( 99 ) ; 
+            G_SELECTED_OUTPUT = 99 ; 
             
             __context__.SourceCodeLine = 437;
             API_SEND (  __context__ , MAKECMD( __context__ , "set_outputsource1", MAKEKVPAIRNOQUOTES (  __context__ , "value", DATA)) ) ; 
@@ -576,10 +576,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 445;
-            MakeString ( VALUE , "{0:d}", (short) ( LEVEL ) ) ; 
+            MakeString ( VALUE , "{0:d}", LEVEL ) ; 
             
             __context__.SourceCodeLine = 447;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", VALUE) ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", VALUE) ) ; 
             
             __context__.SourceCodeLine = 449;
             API_SEND (  __context__ , MAKECMD( __context__ , "set_outputvol", MAKEKVPAIRNOQUOTES (  __context__ , "value", DATA)) ) ; 
@@ -593,7 +593,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 455;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", "vol_up") ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", "vol_up") ) ; 
             
             __context__.SourceCodeLine = 457;
             API_SEND (  __context__ , MAKECMD( __context__ , "set_outputvolsign", MAKEKVPAIRNOQUOTES (  __context__ , "value", DATA)) ) ; 
@@ -607,7 +607,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 463;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", "vol_down") ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", "vol_down") ) ; 
             
             __context__.SourceCodeLine = 465;
             API_SEND (  __context__ , MAKECMD( __context__ , "set_outputvolsign", MAKEKVPAIRNOQUOTES (  __context__ , "value", DATA)) ) ; 
@@ -628,7 +628,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 __context__.SourceCodeLine = 477;
                 TEMP  .UpdateValue ( "1"  ) ; 
                 __context__.SourceCodeLine = 478;
-                G_OUTPUT_MUTE [ OUTPUT] = (ushort) ( 1 ) ; 
+                G_OUTPUT_MUTE [ OUTPUT] = 1 ; 
                 }
             
             else 
@@ -636,12 +636,12 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 __context__.SourceCodeLine = 480;
                 TEMP  .UpdateValue ( "0"  ) ; 
                 __context__.SourceCodeLine = 481;
-                G_OUTPUT_MUTE [ OUTPUT] = (ushort) ( 0 ) ; 
+                G_OUTPUT_MUTE [ OUTPUT] = 0 ; 
                 }
             
             
             __context__.SourceCodeLine = 484;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", (ushort)( OUTPUT )) , MAKEKVPAIR (  __context__ , "value", TEMP) ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", TEMP) ) ; 
             
             __context__.SourceCodeLine = 486;
             API_SEND (  __context__ , MAKECMD( __context__ , "set_muteoutput", MAKEKVPAIRNOQUOTES (  __context__ , "value", DATA)) ) ; 
@@ -669,7 +669,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 504;
-            STATUS = (ushort) ( GETINT( __context__ , DATA , "status") ) ; 
+            STATUS = GETINT( __context__ , DATA , "status") ; 
             
             __context__.SourceCodeLine = 506;
             Trace( "(API_Parse_Login) Status[{0:d}]\r\n", (short)STATUS ) ; 
@@ -717,7 +717,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 531;
-            V_COUNT = (ushort) ( GETARRAYCOUNT( __context__ , VALUES ) ) ; 
+            V_COUNT = GETARRAYCOUNT( __context__ , VALUES ) ; 
             
             __context__.SourceCodeLine = 532;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt( V_COUNT < 1 ))  ) ) 
@@ -734,7 +734,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             for ( TEMP  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (TEMP  >= __FN_FORSTART_VAL__1) && (TEMP  <= __FN_FOREND_VAL__1) ) : ( (TEMP  <= __FN_FORSTART_VAL__1) && (TEMP  >= __FN_FOREND_VAL__1) ) ; TEMP  += (ushort)__FN_FORSTEP_VAL__1) 
                 { 
                 __context__.SourceCodeLine = 536;
-                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, (ushort)( TEMP ) )  ) ; 
+                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
                 
                 __context__.SourceCodeLine = 537;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( V_VALUE ) < 1 ))  ) ) 
@@ -767,7 +767,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 
                 
                 __context__.SourceCodeLine = 548;
-                OUTPUT_SOURCE[ INDEX ] .Value = (ushort) ( VALUE ) ; 
+                OUTPUT_SOURCE[ INDEX ] .Value = VALUE ; 
                 __context__.SourceCodeLine = 535;
                 } 
             
@@ -799,7 +799,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 567;
-            V_COUNT = (ushort) ( GETARRAYCOUNT( __context__ , VALUES ) ) ; 
+            V_COUNT = GETARRAYCOUNT( __context__ , VALUES ) ; 
             
             __context__.SourceCodeLine = 568;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt( V_COUNT < 1 ))  ) ) 
@@ -816,7 +816,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             for ( TEMP  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (TEMP  >= __FN_FORSTART_VAL__1) && (TEMP  <= __FN_FOREND_VAL__1) ) : ( (TEMP  <= __FN_FORSTART_VAL__1) && (TEMP  >= __FN_FOREND_VAL__1) ) ; TEMP  += (ushort)__FN_FORSTEP_VAL__1) 
                 { 
                 __context__.SourceCodeLine = 572;
-                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, (ushort)( TEMP ) )  ) ; 
+                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
                 
                 __context__.SourceCodeLine = 573;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( V_VALUE ) < 1 ))  ) ) 
@@ -874,7 +874,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 601;
-            V_COUNT = (ushort) ( GETARRAYCOUNT( __context__ , VALUES ) ) ; 
+            V_COUNT = GETARRAYCOUNT( __context__ , VALUES ) ; 
             
             __context__.SourceCodeLine = 602;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt( V_COUNT < 1 ))  ) ) 
@@ -891,7 +891,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             for ( TEMP  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (TEMP  >= __FN_FORSTART_VAL__1) && (TEMP  <= __FN_FOREND_VAL__1) ) : ( (TEMP  <= __FN_FORSTART_VAL__1) && (TEMP  >= __FN_FOREND_VAL__1) ) ; TEMP  += (ushort)__FN_FORSTEP_VAL__1) 
                 { 
                 __context__.SourceCodeLine = 606;
-                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, (ushort)( TEMP ) )  ) ; 
+                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
                 
                 __context__.SourceCodeLine = 607;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( V_VALUE ) < 1 ))  ) ) 
@@ -902,7 +902,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 
                 
                 __context__.SourceCodeLine = 610;
-                INDEX = (ushort) ( GETINT( __context__ , V_VALUE, "index") ) ; 
+                INDEX = GETINT( __context__ , V_VALUE, "index") ; 
                 
                 __context__.SourceCodeLine = 611;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( INDEX > 16 ))  ) ) 
@@ -943,7 +943,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             TYPE  .UpdateValue ( GETVALUE (  __context__ , DATA, "type")  ) ; 
             
             __context__.SourceCodeLine = 628;
-            STATUS = (ushort) ( GETINT( __context__ , DATA , "status") ) ; 
+            STATUS = GETINT( __context__ , DATA , "status") ; 
             
             
             __context__.SourceCodeLine = 632;
@@ -1164,7 +1164,7 @@ object SELECT_OUTPUT_OnPush_5 ( Object __EventInfo__ )
         G_SELECTED_OUTPUT = (ushort) ( (POS - 1) ) ; 
         
         __context__.SourceCodeLine = 712;
-        API_SETOUTPUTSOURCE (  __context__ , (ushort)( G_SELECTED_OUTPUT ), (ushort)( G_SELECTED_INPUT )) ; 
+        API_SETOUTPUTSOURCE (  __context__ , G_SELECTED_OUTPUT, G_SELECTED_INPUT) ; 
         
         
     }
@@ -1194,7 +1194,7 @@ object SELECT_INPUT_OnPush_6 ( Object __EventInfo__ )
         G_SELECTED_INPUT = (ushort) ( (POS - 1) ) ; 
         
         __context__.SourceCodeLine = 724;
-        API_SETOUTPUTSOURCE (  __context__ , (ushort)( G_SELECTED_OUTPUT ), (ushort)( G_SELECTED_INPUT )) ; 
+        API_SETOUTPUTSOURCE (  __context__ , G_SELECTED_OUTPUT, G_SELECTED_INPUT) ; 
         
         
     }
@@ -1223,10 +1223,10 @@ object SET_OUTPUT_VOLUME_OnChange_7 ( Object __EventInfo__ )
         Trace( "(SET_OUTPUT_VOLUME) [{0:d}] - {1:d}\r\n", (short)POS, (short)SET_OUTPUT_VOLUME [ POS] .UshortValue ) ; 
         
         __context__.SourceCodeLine = 735;
-        LEVEL = (short) ( SET_OUTPUT_VOLUME[ POS ] .ShortValue ) ; 
+        LEVEL = SET_OUTPUT_VOLUME[ POS ] .ShortValue ; 
         
         __context__.SourceCodeLine = 737;
-        API_SETOUTPUTVOLUME (  __context__ , (ushort)( (POS - 1) ), (short)( LEVEL )) ; 
+        API_SETOUTPUTVOLUME (  __context__ , (ushort)( (POS - 1) ), LEVEL) ; 
         
         
     }
@@ -1315,7 +1315,7 @@ object CLIENT_OnSocketStatus_11 ( Object __Info__ )
         STATUS = (ushort) ( __socketInfo__.SocketStatus ) ; 
         
         __context__.SourceCodeLine = 769;
-        Trace( "(SOCKETSTATUS): Status: {0}\r\n", GETSOCKETERROR (  __context__ , (ushort)( STATUS )) ) ; 
+        Trace( "(SOCKETSTATUS): Status: {0}\r\n", GETSOCKETERROR (  __context__ , STATUS ) ) ; 
         
         __context__.SourceCodeLine = 771;
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( !(STATUS == G_SOCKETSTATUS) ))  ) ) 
@@ -1346,14 +1346,14 @@ public override object FunctionMain (  object __obj__ )
     {
         SplusExecutionContext __context__ = SplusFunctionMainStartCode();
         __context__.SourceCodeLine = 791;
-        G_SELECTED_OUTPUT = (ushort) ( 99 ) ; 
+        G_SELECTED_OUTPUT = 99 ; 
         __context__.SourceCodeLine = 792;
-        G_SELECTED_INPUT = (ushort) ( 99 ) ; 
+        G_SELECTED_INPUT = 99 ; 
         
         __context__.SourceCodeLine = 794;
         WaitForInitializationComplete ( ) ; 
         __context__.SourceCodeLine = 801;
-        G_CONNECTIONSTATUS = (short) ( Functions.SocketConnectClient( CLIENT , IP_ADDRESS , (ushort)( 8080 ), (ushort)( 1 ) ) ) ; 
+        G_CONNECTIONSTATUS = (short) ( Functions.SocketConnectClient( CLIENT , IP_ADDRESS , 8080, 1 ) ) ; 
         
         
     }
