@@ -119,9 +119,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             { 
             ushort POS = 0;
             
-            CrestronString TEMP;
             CrestronString RESULT;
-            TEMP  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 128, this );
             RESULT  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 1024, this );
             
             
@@ -139,9 +137,9 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 198;
-            TEMP  .UpdateValue ( Functions.Remove ( VALUE , RESULT )  ) ; 
+            Functions.Remove ( VALUE , RESULT ) ; 
             __context__.SourceCodeLine = 199;
-            TEMP  .UpdateValue ( Functions.Remove ( ":" , RESULT )  ) ; 
+            Functions.Remove ( ":" , RESULT ) ; 
             
             __context__.SourceCodeLine = 201;
             POS = (ushort) ( Functions.Find( "," , RESULT )) ; 
@@ -166,10 +164,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             { 
             ushort POS = 0;
             
-            ushort TEMP = 0;
-            CrestronString HOLD;
             CrestronString RESULT;
-            HOLD  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 128, this );
             RESULT  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 1024, this );
             
             
@@ -187,11 +182,11 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 223;
-            HOLD  .UpdateValue ( Functions.Remove ( VALUE , RESULT )  ) ; 
+            Functions.Remove ( VALUE , RESULT ) ; 
             __context__.SourceCodeLine = 224;
-            HOLD  .UpdateValue ( Functions.Remove ( ":" , RESULT )  ) ; 
+            Functions.Remove ( ":" , RESULT ) ; 
             __context__.SourceCodeLine = 225;
-            TEMP = (ushort) ( Functions.GetC( RESULT ) ) ; 
+            Functions.GetC( RESULT ) ; 
             
             __context__.SourceCodeLine = 227;
             POS = (ushort) ( Functions.Find( "\"" , RESULT )) ; 
@@ -208,11 +203,9 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             CrestronString S_CHAR;
             CrestronString E_CHAR;
-            CrestronString TEMP;
             CrestronString RESULT;
             S_CHAR  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 2, this );
             E_CHAR  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 2, this );
-            TEMP  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 128, this );
             RESULT  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 1024, this );
             
             
@@ -230,9 +223,9 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 247;
-            TEMP  .UpdateValue ( Functions.Remove ( VALUE , RESULT )  ) ; 
+            Functions.Remove ( VALUE , RESULT ) ; 
             __context__.SourceCodeLine = 248;
-            TEMP  .UpdateValue ( Functions.Remove ( ":" , RESULT )  ) ; 
+            Functions.Remove ( ":" , RESULT ) ; 
             
             __context__.SourceCodeLine = 251;
             MakeString ( S_CHAR , "{0}", Functions.Left( RESULT, 1 ) ) ; 
@@ -728,10 +721,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 535;
-            ushort __FN_FORSTART_VAL__1 = (ushort) ( 1 ) ;
-            ushort __FN_FOREND_VAL__1 = (ushort)V_COUNT; 
-            int __FN_FORSTEP_VAL__1 = (int)1; 
-            for ( TEMP  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (TEMP  >= __FN_FORSTART_VAL__1) && (TEMP  <= __FN_FOREND_VAL__1) ) : ( (TEMP  <= __FN_FORSTART_VAL__1) && (TEMP  >= __FN_FOREND_VAL__1) ) ; TEMP  += (ushort)__FN_FORSTEP_VAL__1) 
+            for ( TEMP = 1; (TEMP >= 1) && (TEMP <= V_COUNT); TEMP++ ) 
                 { 
                 __context__.SourceCodeLine = 536;
                 V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
@@ -810,10 +800,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 571;
-            ushort __FN_FORSTART_VAL__1 = (ushort) ( 1 ) ;
-            ushort __FN_FOREND_VAL__1 = (ushort)V_COUNT; 
-            int __FN_FORSTEP_VAL__1 = (int)1; 
-            for ( TEMP  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (TEMP  >= __FN_FORSTART_VAL__1) && (TEMP  <= __FN_FOREND_VAL__1) ) : ( (TEMP  <= __FN_FORSTART_VAL__1) && (TEMP  >= __FN_FOREND_VAL__1) ) ; TEMP  += (ushort)__FN_FORSTEP_VAL__1) 
+            for ( TEMP = 1; (TEMP >= 1) && (TEMP <= V_COUNT); TEMP++ ) 
                 { 
                 __context__.SourceCodeLine = 572;
                 V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
@@ -885,10 +872,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 605;
-            ushort __FN_FORSTART_VAL__1 = (ushort) ( 1 ) ;
-            ushort __FN_FOREND_VAL__1 = (ushort)V_COUNT; 
-            int __FN_FORSTEP_VAL__1 = (int)1; 
-            for ( TEMP  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (TEMP  >= __FN_FORSTART_VAL__1) && (TEMP  <= __FN_FOREND_VAL__1) ) : ( (TEMP  <= __FN_FORSTART_VAL__1) && (TEMP  >= __FN_FOREND_VAL__1) ) ; TEMP  += (ushort)__FN_FORSTEP_VAL__1) 
+            for ( TEMP = 1; (TEMP >= 1) && (TEMP <= V_COUNT); TEMP++ ) 
                 { 
                 __context__.SourceCodeLine = 606;
                 V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
