@@ -91,14 +91,14 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
         CrestronString MAKEKVPAIR (  SplusExecutionContext __context__, CrestronString KEY, CrestronString VALUE ) 
             { 
-            CrestronString KVP;
-             KVP  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 512, this ); 
+            CrestronString QUOTED;
+             QUOTED  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 512, this ); 
             
             __context__.SourceCodeLine = 171;
-            MakeString ( KVP , "\"{0}\"", VALUE ) ; 
+            MakeString ( QUOTED , "\"{0}\"", VALUE ) ; 
             __context__.SourceCodeLine = 173;
                 
-            return MAKEKVPAIRNOQUOTES ( __context__ , KEY, KVP ) ; 
+            return MAKEKVPAIRNOQUOTES ( __context__ , KEY, QUOTED ) ; 
             
             }
             
@@ -115,7 +115,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             }
             
-        ushort GETINT (  SplusExecutionContext __context__, CrestronString DATA , CrestronString VALUE ) 
+        ushort GETINT (  SplusExecutionContext __context__, CrestronString DATA , CrestronString KEY ) 
             { 
             ushort POS = 0;
             
@@ -127,7 +127,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             SetString ( DATA , 1 , RESULT ) ; 
             
             __context__.SourceCodeLine = 193;
-            POS = (ushort) ( Functions.Find( VALUE , RESULT )) ; 
+            POS = (ushort) ( Functions.Find( KEY , RESULT )) ; 
             
             __context__.SourceCodeLine = 195;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS == 0))  ) ) 
@@ -137,7 +137,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 198;
-            Functions.Remove ( VALUE , RESULT ) ; 
+            Functions.Remove ( KEY , RESULT ) ; 
             __context__.SourceCodeLine = 199;
             Functions.Remove ( ":" , RESULT ) ; 
             
@@ -160,7 +160,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             }
             
-        CrestronString GETVALUE (  SplusExecutionContext __context__, CrestronString DATA , CrestronString VALUE ) 
+        CrestronString GETVALUE (  SplusExecutionContext __context__, CrestronString DATA , CrestronString KEY ) 
             { 
             ushort POS = 0;
             
@@ -172,7 +172,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             SetString ( DATA , 1 , RESULT ) ; 
             
             __context__.SourceCodeLine = 218;
-            POS = (ushort) ( Functions.Find( VALUE , RESULT )) ; 
+            POS = (ushort) ( Functions.Find( KEY , RESULT )) ; 
             
             __context__.SourceCodeLine = 220;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS == 0))  ) ) 
@@ -182,7 +182,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 223;
-            Functions.Remove ( VALUE , RESULT ) ; 
+            Functions.Remove ( KEY , RESULT ) ; 
             __context__.SourceCodeLine = 224;
             Functions.Remove ( ":" , RESULT ) ; 
             __context__.SourceCodeLine = 225;
@@ -196,7 +196,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             }
             
-        CrestronString GETOBJECT (  SplusExecutionContext __context__, CrestronString DATA , CrestronString VALUE ) 
+        CrestronString GETOBJECT (  SplusExecutionContext __context__, CrestronString DATA , CrestronString KEY ) 
             { 
             ushort POS = 0;
             ushort S_POS = 1;
@@ -213,7 +213,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             SetString ( DATA , 1 , RESULT ) ; 
             
             __context__.SourceCodeLine = 242;
-            POS = (ushort) ( Functions.Find( VALUE , RESULT )) ; 
+            POS = (ushort) ( Functions.Find( KEY , RESULT )) ; 
             
             __context__.SourceCodeLine = 244;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS == 0))  ) ) 
@@ -223,7 +223,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 247;
-            Functions.Remove ( VALUE , RESULT ) ; 
+            Functions.Remove ( KEY , RESULT ) ; 
             __context__.SourceCodeLine = 248;
             Functions.Remove ( ":" , RESULT ) ; 
             
@@ -273,7 +273,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
         ushort GETARRAYCOUNT (  SplusExecutionContext __context__, CrestronString ARRAY ) 
             { 
-            ushort OBJ_COUNT = 0;
+            ushort POS = 0;
             
             ushort COUNT = 0;
             
@@ -294,10 +294,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 289;
-            OBJ_COUNT = (ushort) ( Functions.Find( "},", ARRAY )) ; 
+            POS = (ushort) ( Functions.Find( "},", ARRAY )) ; 
             
             __context__.SourceCodeLine = 291;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (OBJ_COUNT == 0))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 292;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( ARRAY ) > 2 ))  ) ) 
@@ -315,12 +315,12 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 298;
-            while ( Functions.TestForTrue  ( ( Functions.BoolToInt (OBJ_COUNT > 0))  ) ) 
+            while ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS > 0))  ) ) 
                 { 
                 __context__.SourceCodeLine = 299;
                 COUNT = (ushort) ( (COUNT + 1) ) ; 
                 __context__.SourceCodeLine = 300;
-                OBJ_COUNT = (ushort) ( Functions.Find( "},", ARRAY , OBJ_COUNT + 2 )) ; 
+                POS = (ushort) ( Functions.Find( "},", ARRAY , POS + 2 )) ; 
                 __context__.SourceCodeLine = 298;
                 } 
             
@@ -347,10 +347,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
                 }
             
             __context__.SourceCodeLine = 318;
-            S_POS = (ushort) ( Functions.Find( "},", ARRAY )) ; 
+            E_POS = (ushort) ( Functions.Find( "},", ARRAY )) ; 
             
             __context__.SourceCodeLine = 321;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (S_POS == 0))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (E_POS == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 322;
                 return Functions.Mid( ARRAY, 2, Functions.Length( ARRAY ) - 2 )  ; 
@@ -359,93 +359,93 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             __context__.SourceCodeLine = 326;
             POS = 1 ; 
             __context__.SourceCodeLine = 327;
-            E_POS = 2 ; 
+            S_POS = 2 ; 
             
             __context__.SourceCodeLine = 329;
             while ( Functions.TestForTrue  ( ( Functions.BoolToInt (POS < INDEX))  ) ) 
                 { 
                 __context__.SourceCodeLine = 330;
-                E_POS = (ushort) ( (S_POS + 2) ) ; 
+                S_POS = (ushort) ( (E_POS + 2) ) ; 
                 __context__.SourceCodeLine = 331;
                 POS = (ushort) ( (POS + 1) ) ; 
                 __context__.SourceCodeLine = 332;
-                S_POS = (ushort) ( Functions.Find( "},", ARRAY , E_POS )) ; 
+                E_POS = (ushort) ( Functions.Find( "},", ARRAY , S_POS )) ; 
                 __context__.SourceCodeLine = 329;
                 } 
             
             __context__.SourceCodeLine = 336;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (S_POS == 0))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (E_POS == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 337;
-                S_POS = (ushort) ( Functions.Find( "}", ARRAY , E_POS )) ; 
+                E_POS = (ushort) ( Functions.Find( "}", ARRAY , S_POS )) ; 
                 }
             
             
             __context__.SourceCodeLine = 340;
-            return Functions.Mid( ARRAY, E_POS, S_POS - E_POS + 1 )  ; 
+            return Functions.Mid( ARRAY, S_POS, E_POS - S_POS + 1 )  ; 
             
             }
             
-        CrestronString GETSOCKETERROR (  SplusExecutionContext __context__, ushort ERROR ) 
+        CrestronString GETSOCKETSTATUS (  SplusExecutionContext __context__, ushort STATUS ) 
             { 
             __context__.SourceCodeLine = 345;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 0))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 346;
                 return "Not Connected"  ; 
                 }
             
             __context__.SourceCodeLine = 348;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 1))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 1))  ) ) 
                 {
                 __context__.SourceCodeLine = 349;
                 return "Waiting for Connection"  ; 
                 }
             
             __context__.SourceCodeLine = 351;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 2))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 2))  ) ) 
                 {
                 __context__.SourceCodeLine = 352;
                 return "Connected"  ; 
                 }
             
             __context__.SourceCodeLine = 354;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 3))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 3))  ) ) 
                 {
                 __context__.SourceCodeLine = 355;
                 return "Connection Failed"  ; 
                 }
             
             __context__.SourceCodeLine = 357;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 4))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 4))  ) ) 
                 {
                 __context__.SourceCodeLine = 358;
                 return "Connection Broken Remotely"  ; 
                 }
             
             __context__.SourceCodeLine = 360;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 5))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 5))  ) ) 
                 {
                 __context__.SourceCodeLine = 361;
                 return "Connection Broken Locally"  ; 
                 }
             
             __context__.SourceCodeLine = 363;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 6))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 6))  ) ) 
                 {
                 __context__.SourceCodeLine = 364;
                 return "Performing DNS Lookup"  ; 
                 }
             
             __context__.SourceCodeLine = 366;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 7))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 7))  ) ) 
                 {
                 __context__.SourceCodeLine = 367;
                 return "DNS Lookup Failed"  ; 
                 }
             
             __context__.SourceCodeLine = 369;
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (ERROR == 8))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 8))  ) ) 
                 {
                 __context__.SourceCodeLine = 370;
                 return "DNS Name Resolved"  ; 
@@ -610,16 +610,16 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
         void API_TOGGLEOUTPUTMUTE (  SplusExecutionContext __context__, ushort OUTPUT ) 
             { 
             CrestronString DATA;
-            CrestronString TEMP;
+            CrestronString VALUE;
             DATA  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 256, this );
-            TEMP  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 2, this );
+            VALUE  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 2, this );
             
             
             __context__.SourceCodeLine = 476;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (G_OUTPUT_MUTE[ OUTPUT ] == 0))  ) ) 
                 {
                 __context__.SourceCodeLine = 477;
-                TEMP  .UpdateValue ( "1"  ) ; 
+                VALUE  .UpdateValue ( "1"  ) ; 
                 __context__.SourceCodeLine = 478;
                 G_OUTPUT_MUTE [ OUTPUT] = 1 ; 
                 }
@@ -627,14 +627,14 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             else 
                 {
                 __context__.SourceCodeLine = 480;
-                TEMP  .UpdateValue ( "0"  ) ; 
+                VALUE  .UpdateValue ( "0"  ) ; 
                 __context__.SourceCodeLine = 481;
                 G_OUTPUT_MUTE [ OUTPUT] = 0 ; 
                 }
             
             
             __context__.SourceCodeLine = 484;
-            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", TEMP) ) ; 
+            MakeString ( DATA , "[{{{0},{1}}}]", MAKEKVPAIRINT (  __context__ , "index", OUTPUT) , MAKEKVPAIR (  __context__ , "value", VALUE) ) ; 
             
             __context__.SourceCodeLine = 486;
             API_SEND (  __context__ , MAKECMD( __context__ , "set_muteoutput", MAKEKVPAIRNOQUOTES (  __context__ , "value", DATA)) ) ; 
@@ -689,7 +689,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             { 
             ushort V_COUNT = 0;
             
-            ushort TEMP = 0;
+            ushort ITEM = 0;
             ushort INDEX = 0;
             ushort VALUE = 0;
             CrestronString VALUES;
@@ -721,10 +721,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 535;
-            for ( TEMP = 1; (TEMP >= 1) && (TEMP <= V_COUNT); TEMP++ ) 
+            for ( ITEM = 1; (ITEM >= 1) && (ITEM <= V_COUNT); ITEM++ ) 
                 { 
                 __context__.SourceCodeLine = 536;
-                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
+                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, ITEM )  ) ; 
                 
                 __context__.SourceCodeLine = 537;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( V_VALUE ) < 1 ))  ) ) 
@@ -768,7 +768,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             { 
             ushort V_COUNT = 0;
             
-            ushort TEMP = 0;
+            ushort ITEM = 0;
             ushort INDEX = 0;
             short VALUE = 0;
             CrestronString VALUES;
@@ -800,10 +800,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 571;
-            for ( TEMP = 1; (TEMP >= 1) && (TEMP <= V_COUNT); TEMP++ ) 
+            for ( ITEM = 1; (ITEM >= 1) && (ITEM <= V_COUNT); ITEM++ ) 
                 { 
                 __context__.SourceCodeLine = 572;
-                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
+                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, ITEM )  ) ; 
                 
                 __context__.SourceCodeLine = 573;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( V_VALUE ) < 1 ))  ) ) 
@@ -840,7 +840,7 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             { 
             ushort V_COUNT = 0;
             
-            ushort TEMP = 0;
+            ushort ITEM = 0;
             ushort INDEX = 0;
             short VALUE = 0;
             CrestronString VALUES;
@@ -872,10 +872,10 @@ namespace UserModule_EPISODE_EA_RSP_V1_1
             
             
             __context__.SourceCodeLine = 605;
-            for ( TEMP = 1; (TEMP >= 1) && (TEMP <= V_COUNT); TEMP++ ) 
+            for ( ITEM = 1; (ITEM >= 1) && (ITEM <= V_COUNT); ITEM++ ) 
                 { 
                 __context__.SourceCodeLine = 606;
-                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, TEMP )  ) ; 
+                V_VALUE  .UpdateValue ( GETARRAYITEM (  __context__ , VALUES, ITEM )  ) ; 
                 
                 __context__.SourceCodeLine = 607;
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.Length( V_VALUE ) < 1 ))  ) ) 
@@ -1299,7 +1299,7 @@ object CLIENT_OnSocketStatus_11 ( Object __Info__ )
         STATUS = (ushort) ( __socketInfo__.SocketStatus ) ; 
         
         __context__.SourceCodeLine = 769;
-        Trace( "(SOCKETSTATUS): Status: {0}\r\n", GETSOCKETERROR (  __context__ , STATUS ) ) ; 
+        Trace( "(SOCKETSTATUS): Status: {0}\r\n", GETSOCKETSTATUS (  __context__ , STATUS ) ) ; 
         
         __context__.SourceCodeLine = 771;
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( !(STATUS == G_SOCKETSTATUS) ))  ) ) 
